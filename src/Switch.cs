@@ -1,0 +1,3 @@
+public abstract class Switch : Usable {
+	public abstract bool GetSwitchState();
+}
