@@ -22,7 +22,7 @@ public class CableEnd : HoldUsable {
 	
 	public bool otherConnected {
 		get {
-			return other.socket != null;
+			return otherSocket != null;
 		}
 	}
 	
