@@ -1,5 +1,5 @@
 // The game's start plays the host's part: it builds the scene and runs a frame of 1/50 s for each
-// typed line (see README.md), then prints the scene.
+// typed line, then prints the scene.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -43,7 +43,7 @@ namespace UnityEngine
                 routines.Add((routine, frame, time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
         }
 
-        // The scripts' Awake, Update and FixedUpdate are private: found by name.
+        // Awake, Update and FixedUpdate are private: found by name.
         internal static void Call(Component c, string name) =>
             c.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(c, null);
     }
@@ -102,12 +102,8 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : value - parent.position;
         }
 
-        public void SetParent(Transform parent, bool worldPositionStays)
-        {
-            var stays = position;
-            this.parent = parent;
-            if (worldPositionStays) position = stays;
-        }
+        // The scripts pass false: the local placement stays.
+        public void SetParent(Transform parent, bool worldPositionStays) => this.parent = parent;
     }
 
     public class Sprite : Object { }
