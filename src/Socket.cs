@@ -11,6 +11,7 @@ public class Socket : Switch {
 	public Socket powerSocket;
 	
 	private SpriteRenderer renderer;
+	private bool tracing;
 	
 	public CableEnd connection { get; private set; }
 	
@@ -30,8 +31,8 @@ public class Socket : Switch {
 	public bool powered {
 		get {
 			if(type == Socket.Type.Output)
-				if(powerSocket != null && powerSocket.otherSocket != this)
-					return powerSocket.powered;
+				if(powerSocket != null && powerSocket.otherSocket != this && !tracing)
+					try { tracing = true; return powerSocket.powered; } finally { tracing = false; }
 				else return alwaysPowered;
 			else if(type == Socket.Type.Input && connected && otherSocket.type == Socket.Type.Output)
 				return otherSocket.powered;
