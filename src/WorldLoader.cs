@@ -20,6 +20,7 @@ public class WorldLoader : MonoBehaviour
 
     Transform loadedWorldRoot;
     int loadedWorldIndex = -1;
+    bool loading;
 
     /// <summary>
     /// Each powered socket sets the bit of its own position, so with sockets 0 and 2 powered the
@@ -67,12 +68,16 @@ public class WorldLoader : MonoBehaviour
 
     public void LoadWorld(int worldIndex)
     {
-        StartCoroutine(LoadWorldInternal(worldIndex));
+        if (!loading)
+        {
+            StartCoroutine(LoadWorldInternal(worldIndex));
+        }
     }
 
 
     IEnumerator LoadWorldInternal(int worldIndex)
     {
+        loading = true;
         if (door != null && door.IsOpen())
         {
             door.Close();
@@ -117,6 +122,7 @@ public class WorldLoader : MonoBehaviour
                 Debug.LogError("World does not have root object", this);
             }
         }
+        loading = false;
     }
 
     void Update()

@@ -61,12 +61,12 @@ public class GameTests
     public void SwitchingWorldsShowsTheIndexAndLoadsBehindTheDoor()
     {
         var lines = Play("use", "at 10", "use", "at 0", "use", "at 40", "use", "switch", "switch", "use", "at 50",
-            "use", "switch", "wait 0.96", "wait 0.02", "wait 0.02", "use", "switch", "wait 1.02");
+            "use", "switch", "switch", "wait 0.94", "wait 0.02", "wait 0.02", "use", "switch", "wait 1.02");
         Assert.EndsWith("| text 1 | world ForestRoot <101, 7> | door open", lines[7]);
         Assert.Equal(lines[7], lines[8]);
-        Assert.EndsWith("| text 2 | world ForestRoot <101, 7> | door shut", lines[13]);
-        Assert.EndsWith("| world none | door shut", lines[14]);
-        Assert.EndsWith("| world CaveRoot <101, 7> | door open", lines[15]);
-        Assert.EndsWith("| text 0 | world none | door shut", lines[18]);
+        Assert.EndsWith("| text 2 | world ForestRoot <101, 7> | door shut", lines[14]);
+        Assert.EndsWith("| world none | door shut", lines[15]);
+        Assert.EndsWith("| world CaveRoot <101, 7> | door open", lines[16]);
+        Assert.EndsWith("| text 0 | world none | door shut", lines[19]);
     }
 }
