@@ -48,8 +48,8 @@ public class WorldLoader : MonoBehaviour
     public void SwitchWorld()
     {
         int index = GetConnectedWorldIndex();
-        // A rising load is skipped only when the index already loaded matches, so re-powering the
-        // same sockets does nothing.
+        // A rising load is skipped when the index already loaded matches, or while a load runs, so
+        // re-powering the same sockets does nothing.
         if (loadedWorldIndex != index)
         {
             LoadWorld(index);
