@@ -33,8 +33,7 @@ public class WorldLoader : MonoBehaviour
         {
             if (sockets[i].powered)
             {
-                // The mask keeps the shift below 32, so socket 32 reuses bit 0.
-                index |= 1 << (i & 31);
+                index |= 1 << i;
             }
         }
         return index;
